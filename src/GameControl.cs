@@ -160,7 +160,7 @@ public class GameControl : MonoBehaviour
             }
         }
         // This call runs both on a normal turn and on a stunned one.
-        EventControl.EventEndTurn();
+        EventControl.EventEndTurn.Invoke();
         if (c == false)
         {
             EndTurn.interactable = true;

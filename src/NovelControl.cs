@@ -6,7 +6,6 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
-using TMPro;
 
 /// <summary>
 /// Drives the story scenes. Each script line is read by position: s[0] is the speaker or a command,

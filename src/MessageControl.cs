@@ -77,19 +77,19 @@ if(EventControl.Frend != "")
   switch (EventControl.Frend)
     {
     case "Claire":
-      SoringCards.AddRange(GetComponent<IIControl>().ClaireDeck.Split(' ').ToList());
+      SoringCards.AddRange(GetComponent<GameControl>().ClaireDeck.Split(' ').ToList());
     break;
      case "Alia":
-      SoringCards.AddRange(GetComponent<IIControl>().AliaDeck.Split(' ').ToList());
+      SoringCards.AddRange(GetComponent<GameControl>().AliaDeck.Split(' ').ToList());
     break;
      case "Brienne":
-      SoringCards.AddRange(GetComponent<IIControl>().BrienneDeck.Split(' ').ToList());
+      SoringCards.AddRange(GetComponent<GameControl>().BrienneDeck.Split(' ').ToList());
     break;
      case "Jyn":
-      SoringCards.AddRange(GetComponent<IIControl>().JynDeck.Split(' ').ToList());
+      SoringCards.AddRange(GetComponent<GameControl>().JynDeck.Split(' ').ToList());
     break;
      default:
-      SoringCards.AddRange(GetComponent<IIControl>().JynDeck.Split(' ').ToList());
+      SoringCards.AddRange(GetComponent<GameControl>().JynDeck.Split(' ').ToList());
     break;
     }
  }

@@ -274,7 +274,7 @@ namespace UnityEngine
         {
             for (var t = type; t != typeof(Component) && t != null; t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (IsEngineType(t) || f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && (IsEngineType(t) || f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         yield return f;
         }
 

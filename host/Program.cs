@@ -1,7 +1,6 @@
 // Starts the game: scene 0, then a player's commands from standard input until quit.
 // Usage: dotnet run --project host [data folder]   (PlayerPrefs and the .dat saves live there)
 using System;
-using System.IO;
 using UnityEngine;
 
 var data = args.Length > 0 ? args[0] : Engine.DataPath;

@@ -9,7 +9,6 @@ namespace Spine
     {
         public float TimeScale { get; set; } = 1f;
         public Unity.AnimationReferenceAsset Animation { get; internal set; }
-        public bool Loop { get; internal set; }
     }
 
     public class AnimationState
@@ -17,7 +16,7 @@ namespace Spine
         public TrackEntry Current { get; private set; }
 
         public TrackEntry SetAnimation(int trackIndex, Unity.AnimationReferenceAsset animation, bool loop) =>
-            Current = new TrackEntry { Animation = animation, Loop = loop };
+            Current = new TrackEntry { Animation = animation };
     }
 }
 

@@ -221,9 +221,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
-
-        public static void InitState(int seed) => rng = new System.Random(seed);
+        static readonly System.Random rng = new System.Random();
 
         public static int Range(int min, int max) => min < max ? rng.Next(min, max) : min;
 

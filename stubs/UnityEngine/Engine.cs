@@ -27,8 +27,8 @@ namespace UnityEngine
         public static string DataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "card-duel");
         public static bool QuitRequested;
 
-        public static double Time { get; private set; }
-        public static int FrameCount { get; private set; }
+        static double Time;
+        static int FrameCount;
         public static string SceneName { get; private set; } = "";
         public static IReadOnlyList<GameObject> Objects => objects;
         internal static string Key;

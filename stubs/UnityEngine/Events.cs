@@ -36,10 +36,12 @@ namespace UnityEngine.Events
             {
                 if (target == null) continue;
                 var call = args.Length == 0 ? dynamicArgs : args;
-                var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == call.Length)
-                    ?? target.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == 0);
-                Run(() => m.Invoke(target, m.GetParameters().Length == 0 ? null : call));
+                Run(() =>
+                {
+                    var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                        .Where(x => x.Name == method).OrderBy(x => x.GetParameters().Length == call.Length ? 0 : 1).First();
+                    m.Invoke(target, m.GetParameters().Length == 0 ? null : call);
+                });
             }
             foreach (var d in runtime.ToArray())
                 if (!(d.Target is Object o) || o != null)

@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -75,8 +74,6 @@ namespace UnityEngine
                 if (c is T t) return t;
             return default;
         }
-
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public static GameObject Find(string name) => Engine.Find(name);
     }

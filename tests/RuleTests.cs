@@ -92,19 +92,21 @@ public class RuleTests
     [Fact]
     public void MenuPackVolumesComeFromTheStoredFloatsAndSkinsRunEveryFrame()
     {
-        Boot();
+        var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "duel-tests", System.IO.Path.GetRandomFileName());
+        System.IO.Directory.CreateDirectory(folder);
+        System.IO.File.WriteAllLines(System.IO.Path.Combine(folder, "PlayerPrefs.txt"), new[] { "f\tMusicVolume\t0.3", "f\tSFXVolume\t0.6" });
+        Boot(folder);
         var go = new GameObject("Theme");
-        var source = go.AddComponent<AudioSource>();
+        var music = go.AddComponent<AudioSource>();
         go.AddComponent<CheckMusicVolume>();
-        var sfx = go.AddComponent<CheckSFXVolume>();
+        var effects = new GameObject("Effects").AddComponent<AudioSource>();
+        effects.gameObject.AddComponent<CheckSFXVolume>();
         var skin = go.AddComponent<Skin>();
         Assert.Equal(1, skin.Skinned);
         Run("wait 0.15");
-        Assert.Equal(0f, source.volume);
-        Assert.Contains("log 0", Printed);
+        Assert.Equal(0.3f, music.volume);
+        Assert.Equal(0.6f, effects.volume);
+        Assert.Contains("log 0.6", Printed);
         Assert.Equal(4, skin.Skinned);
-        source.volume = 1f;
-        sfx.UpdateVolume();
-        Assert.Equal(0f, source.volume);
     }
 }

@@ -220,12 +220,12 @@ namespace UnityEngine
             var go = (GameObject)o;
             foreach (var comp in go.components.ToArray())
                 if (comp.awoken) Send(comp, "OnDestroy");
-            foreach (var comp in go.components) comp.destroyed = true;
-            go.destroyed = true;
+            go.transform.SetParent(null);
             objects.Remove(go);
             foreach (var t in go.transform.children.ToArray())
                 Kill(t.gameObject);
-            go.transform.SetParent(null);
+            foreach (var comp in go.components) comp.destroyed = true;
+            go.destroyed = true;
         }
 
         /// <summary>Instantiate: the whole hierarchy with every component; references inside it point to the copies.</summary>

@@ -18,6 +18,8 @@ static class Play
         Engine.QuitRequested = false;
         Engine.Print = Printed.Add;
         Steamworks.SteamUserStats.Achievements.Clear();
+        // A new run of the program reads the PlayerPrefs back from their file.
+        typeof(PlayerPrefs).GetField("loadedFrom", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         EventControl.LauncherStart = false;
         EventControl.Frend = "";
         EventControl.CR = EventControl.AR = EventControl.BR = EventControl.JR = 0;

@@ -159,7 +159,7 @@ namespace UnityEngine
                         foreach (var line in File.ReadAllLines(FilePath))
                         {
                             var part = line.Split('\t');
-                            values[part[1]] = part[0] == "i" ? int.Parse(part[2], CultureInfo.InvariantCulture) : float.Parse(part[2], CultureInfo.InvariantCulture);
+                            values[part[1]] = part[0] == "i" ? (object)int.Parse(part[2], CultureInfo.InvariantCulture) : float.Parse(part[2], CultureInfo.InvariantCulture);
                         }
                 }
                 return values;

@@ -147,6 +147,7 @@ public static class Scenes
         novel.NewCard1 = Obj("NewCard1", table).transform;
         novel.NewCard2 = Obj("NewCard2", table).transform;
         novel.NewCard3 = Obj("NewCard3", table).transform;
+        Button(table, "Next", front, "MegaStart", 1);
 
         var gp = game.Game = Obj("Game", null, false);
         game.DeckP = Obj("DeckP", gp);
@@ -155,6 +156,7 @@ public static class Scenes
         game.Hand = Obj("Hand", gp);
         game.Hand.AddComponent<HorizontalLayoutGroup>();
         game.EndTurn = Button(gp, "EndTurn", game, "EndTurnClick");
+        Listen(game.EndTurn, game.EndTurn, "set_interactable", false);
         game.EndTurn.interactable = false;
         game.End = Add<Image>(gp, "End");
         game.End.gameObject.AddComponent<Animation>();

@@ -87,9 +87,10 @@ public class StoryTests
         Assert.Equal((1, 1), (novel.NewCard1.childCount, novel.NewCard2.childCount));
         Assert.Equal("NewCard", Get<IIControl>().Table.GetComponent<Animation>().Playing);
 
-        Run("key escape", "click Pause/Menu", "click Yes", "wait 1.1", "wait 0.1");
+        Run("click Table/Next", "wait 1.1", "wait 0.1");
         Assert.True(Get<MenuControl>().Launcher.activeSelf);
         Assert.Equal("3N", Spine(Get<LauncherControl>().S1));
+        Assert.Equal(deck + 2, EventControl.YourDeck.Split(' ').Length);
         NoErrors();
     }
 

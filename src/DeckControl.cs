@@ -41,9 +41,9 @@ public class DeckControl : MonoBehaviour
                     EventControl.YourColection= EventControl.YourColection + " " + i.ToString();
                 }
             }
-            // Drops the leading space; this throws if no copies are stored, because the string is
-            // then empty.
-            EventControl.YourColection = EventControl.YourColection.Substring(1);
+            // Drops the leading space; with no copies stored the string stays empty.
+            if (EventControl.YourColection != "")
+                EventControl.YourColection = EventControl.YourColection.Substring(1);
 
             FileStream file;
             var bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
@@ -51,8 +51,8 @@ public class DeckControl : MonoBehaviour
             // file.
             bf.Binder = new SaveDataBinder();
             string path = Application.persistentDataPath + "/SaveDeck.dat";
-            // FileMode.Open throws if SaveDeck.dat does not exist yet; it is written only by
-            // ConfirmClick in free mode.
+            // FileMode.Open needs SaveDeck.dat, which SettingControl writes on the first start and
+            // ConfirmClick rewrites in free mode.
             file = new FileStream(path, FileMode.Open);
             EventControl.SaveData data = (bf.Deserialize(file) as EventControl.SaveData);
             EventControl.YourDeck = data.SaveDeck;
@@ -65,7 +65,7 @@ public class DeckControl : MonoBehaviour
 
         // Both strings are space-separated card IDs, and duplicates mean several copies.
         bufD = EventControl.YourDeck.Split(' ').ToList();
-        bufC = EventControl.YourColection.Split(' ').ToList();
+        bufC = EventControl.YourColection.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries).ToList();
         // Removes one collection entry per deck card, so the collection panel shows only copies
         // not in the deck.
         for (int i=0;i<bufD.Count();i++)

@@ -104,6 +104,9 @@ public class MenuTests
         Run("click DeleteProgress");
         Assert.False(PlayerPrefs.HasKey("Progres"));
         Assert.False(PlayerPrefs.HasKey("Music"));
+        Run("click Free", "click Launcher/Deck");
+        Assert.Equal(15, Get<DeckControl>().CardsD.Count);
+        Assert.Empty(Get<DeckControl>().CardsC);
         NoErrors();
     }
 

@@ -42,7 +42,7 @@ public class IIControl : MonoBehaviour
         for (var i = 0; i < buf.Count; i++)
         {
             var temp = buf[i];
-            var randomIndex = Random.Range(0, buf.Count - 1);
+            var randomIndex = Random.Range(0, buf.Count);
             buf[i] = buf[randomIndex];
             buf[randomIndex] = temp;
         }
@@ -123,7 +123,7 @@ public class IIControl : MonoBehaviour
         {
             return;
         }
-        if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 0)
+        if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 0 && HandOpponent.Count != 0)
         {
             bool mogu = true;
             while (mogu)
@@ -205,7 +205,7 @@ public class IIControl : MonoBehaviour
                         break;
                     case 31: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 1) mogu = false;
                         break;
-                    case 32: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 1 && (HandOpponent[1].GetComponent<CardControl>().ID == 23 || HandOpponent[1].GetComponent<CardControl>().ID == 26) && GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2) mogu = false;
+                    case 32: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 1 && HandOpponent.Count > 1 && (HandOpponent[1].GetComponent<CardControl>().ID == 23 || HandOpponent[1].GetComponent<CardControl>().ID == 26) && GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2) mogu = false;
                         break;
                     case 34: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 1 && GetComponent<GameControl>().HPO.value < GetComponent<GameControl>().HPP.value && GetComponent<GameControl>().HPO.value < 5) mogu = false;
                         break;
@@ -216,7 +216,7 @@ public class IIControl : MonoBehaviour
                     HandOpponent.RemoveAt(0);
                 }
                 boi++;
-                if (boi == 5)
+                if (mogu && boi == 5)
                 {
                     StartCoroutine(MassAttckina());
                     return;
@@ -258,6 +258,7 @@ public class IIControl : MonoBehaviour
                     break;
                 }
             }
+            if (s == -1) break;
             if (s == -1 || GetComponent<GameControl>().HPO.value == 0 || GetComponent<GameControl>().HPP.value == 0)
             {
                 GetComponent<GameControl>().Action.GetComponent<ParamControl>().Change(-5);

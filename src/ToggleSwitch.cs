@@ -11,10 +11,7 @@ public class ToggleSwitch : MonoBehaviour
 		// (-30, 0).
 		this.handlePosition = this.uiHandleRectTransform.anchoredPosition;
 		this.toggle.onValueChanged.AddListener(new UnityAction<bool>(this.OnSwitch));
-		if (this.toggle.isOn)
-		{
-			this.OnSwitch(true);
-		}
+		this.OnSwitch(this.toggle.isOn);
 	}
 
 	public void OnSwitch(bool on)

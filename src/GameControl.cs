@@ -117,10 +117,10 @@ public class GameControl : MonoBehaviour
         for (int i = FirstP; i < List.Count; i++)
         {
             j = List[i];
-            // UnityEngine.Random.Range with int arguments excludes the upper bound, so k never
-            // reaches the last index; the last card can only move when an earlier swap picks it
-            // up. Starting at FirstP keeps the first cards of the list in their given order.
-            k = UnityEngine.Random.Range(FirstP, List.Count - 1);
+            // UnityEngine.Random.Range with int arguments excludes the upper bound, so k runs up to
+            // the last index. Starting at FirstP keeps the first cards of the list in their given
+            // order.
+            k = UnityEngine.Random.Range(FirstP, List.Count);
             List[i] = List[k];
             List[k] = j;
         }

@@ -109,9 +109,8 @@ for(int i = 0; i < GetComponent<GameControl>().HandPlayer.Count; i++)
    for(int z = 0; z < SoringCards.Count; z++)
      {
      string temp = SoringCards[z];
-     // Range with ints excludes the upper bound, so the last index is never picked as a swap
-     // target.
-     int randomIndex = UnityEngine.Random.Range(0, SoringCards.Count - 1);
+     // Range with ints excludes the upper bound, so Count lets every index be a swap target.
+     int randomIndex = UnityEngine.Random.Range(0, SoringCards.Count);
      SoringCards[z] = SoringCards[randomIndex];
      SoringCards[randomIndex] = temp;
      }

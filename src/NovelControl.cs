@@ -630,7 +630,7 @@ public class NovelControl : MonoBehaviour
     {
         DialogClear();
         DT3.text = s;
-        D3.GetComponent<RectTransform>().sizeDelta = new Vector2(D3.GetComponent<RectTransform>().sizeDelta.x, D3.GetComponent<RectTransform>().sizeDelta.y + (50 * ((DT3.text.Length - (5)) / 20)));
+        D3.GetComponent<RectTransform>().sizeDelta = new Vector2(D3.GetComponent<RectTransform>().sizeDelta.x, D3.GetComponent<RectTransform>().sizeDelta.y + (50 * ((DT3.text.Length) / 20)));
         D3.Play("Dialog");
     }
 

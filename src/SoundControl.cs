@@ -62,7 +62,8 @@ public class SoundControl : MonoBehaviour
 	public void MusicStop(string Name)
 	{
 		// Stop runs before the name check, so null or unknown names still silence the music, just
-		// without an ending clip.
+		// without an ending clip. A start still waiting out its opening clip is cancelled too.
+		base.StopAllCoroutines();
 		this.ASM.Stop();
 		if (Name != null)
 		{

@@ -541,7 +541,7 @@ ActiveCreate(true,EventSystem.GetComponent<GameControl>().PEne.GetComponent<Para
 EventSystem.GetComponent<GameControl>().PEne.GetComponent<ParamControl>().Change(-1);
 break;
 
-case 26://NNIHILATOR
+case 26://ANNIHILATOR
 EventSystem.GetComponent<GameControl>().DirectDamage(b, EventSystem.GetComponent<GameControl>().PEne.GetComponent<ParamControl>().N);
 // Walks backwards so RemoveAt does not shift entries that have not been checked yet. Only "Module"
 // effects are removed; other types stay.
@@ -683,8 +683,7 @@ EventSystem.GetComponent<GameControl>().Draw(2);
 break;
 
 case 43://RELOAD HAND
-float n;
-n=0;
+int n=0;
 // Goes backwards so removing from HandPlayer leaves the unvisited indices in place. Every card
 // with ID 43 stays in hand, including this one, and is not counted. n counts only returned cards,
 // so the redraw equals the cards put back. A hand of this card plus three others returns 3 and
@@ -699,7 +698,7 @@ Destroy(EventSystem.GetComponent<GameControl>().HandPlayer[i]);
 EventSystem.GetComponent<GameControl>().HandPlayer.RemoveAt(i);
 }
 // Drawing happens after all cards are returned, so the redraw can pull the same cards back.
-EventSystem.GetComponent<GameControl>().Draw((int)n);
+EventSystem.GetComponent<GameControl>().Draw(n);
 break;
 
 }
@@ -889,29 +888,29 @@ case 35://SWAP POW-DEX
 // a keeps the original POWER before PPow changes. Without it the old value would be lost by the
 // time PDex is set. PDex is read before it changes, so PPow receives the old DEXTERITY. The same
 // order is used for the opponent, and for DEFENSE and ENERGY below.
-float a = EventSystem.GetComponent<GameControl>().PPow.GetComponent<ParamControl>().N;
+int a = EventSystem.GetComponent<GameControl>().PPow.GetComponent<ParamControl>().N;
 EventSystem.GetComponent<GameControl>().PPow.GetComponent<ParamControl>().Change(-5);
 EventSystem.GetComponent<GameControl>().PPow.GetComponent<ParamControl>().Change(EventSystem.GetComponent<GameControl>().PDex.GetComponent<ParamControl>().N);
 EventSystem.GetComponent<GameControl>().PDex.GetComponent<ParamControl>().Change(-5);
-EventSystem.GetComponent<GameControl>().PDex.GetComponent<ParamControl>().Change((int)a);
+EventSystem.GetComponent<GameControl>().PDex.GetComponent<ParamControl>().Change(a);
 a = EventSystem.GetComponent<GameControl>().OPow.GetComponent<ParamControl>().N;
 EventSystem.GetComponent<GameControl>().OPow.GetComponent<ParamControl>().Change(-5);
 EventSystem.GetComponent<GameControl>().OPow.GetComponent<ParamControl>().Change(EventSystem.GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N);
 EventSystem.GetComponent<GameControl>().ODex.GetComponent<ParamControl>().Change(-5);
-EventSystem.GetComponent<GameControl>().ODex.GetComponent<ParamControl>().Change((int)a);
+EventSystem.GetComponent<GameControl>().ODex.GetComponent<ParamControl>().Change(a);
 break;
 
 case 36://SWAP DEF-ENE
-float d = EventSystem.GetComponent<GameControl>().PDef.GetComponent<ParamControl>().N;
+int d = EventSystem.GetComponent<GameControl>().PDef.GetComponent<ParamControl>().N;
 EventSystem.GetComponent<GameControl>().PDef.GetComponent<ParamControl>().Change(-5);
 EventSystem.GetComponent<GameControl>().PDef.GetComponent<ParamControl>().Change(EventSystem.GetComponent<GameControl>().PEne.GetComponent<ParamControl>().N);
 EventSystem.GetComponent<GameControl>().PEne.GetComponent<ParamControl>().Change(-5);
-EventSystem.GetComponent<GameControl>().PEne.GetComponent<ParamControl>().Change((int)d);
+EventSystem.GetComponent<GameControl>().PEne.GetComponent<ParamControl>().Change(d);
 d = EventSystem.GetComponent<GameControl>().ODef.GetComponent<ParamControl>().N;
 EventSystem.GetComponent<GameControl>().ODef.GetComponent<ParamControl>().Change(-5);
 EventSystem.GetComponent<GameControl>().ODef.GetComponent<ParamControl>().Change(EventSystem.GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N);
 EventSystem.GetComponent<GameControl>().OEne.GetComponent<ParamControl>().Change(-5);
-EventSystem.GetComponent<GameControl>().OEne.GetComponent<ParamControl>().Change((int)d);
+EventSystem.GetComponent<GameControl>().OEne.GetComponent<ParamControl>().Change(d);
 break;
 
 }

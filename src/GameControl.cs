@@ -342,7 +342,7 @@ public class GameControl : MonoBehaviour
                     // zero so an attack never heals.
                     F = (PPow.GetComponent<ParamControl>().N + 1) * 1.5f - ODef.GetComponent<ParamControl>().N;
                     if (F < 0) F = 0;
-                    AttackO.text = "CRITICAL\n" + F.ToString(); ;
+                    AttackO.text = "CRITICAL\n" + F.ToString();
                     AttackO.color = new Color(1f, .25f, .25f);
                     // Statuses 15, 16 and 17 on the attacker only act on a critical hit: 15 heals
                     // the attacker by half the damage, and 16 and 17 put statuses 44 and 45 on the
@@ -422,7 +422,7 @@ public class GameControl : MonoBehaviour
                     ODex.GetComponent<ParamControl>().Change(-1);
                     F = (OPow.GetComponent<ParamControl>().N + 1) * 1.5f - PDef.GetComponent<ParamControl>().N;
                     if (F < 0) F = 0;
-                    AttackP.text = "CRITICAL\n" + F.ToString(); ;
+                    AttackP.text = "CRITICAL\n" + F.ToString();
                     AttackP.color = new Color(1f, .25f, .25f);
                     for (int i = 0; i < ListActiveOpponent.Count; i++)
                     {
@@ -551,7 +551,7 @@ public class GameControl : MonoBehaviour
             else
             {
                 GetComponent<SoundControl>().ASE.PlayOneShot(GetComponent<SoundControl>().ZHEAL);
-                AttackP.text = "HEAL\n" + d.ToString(); ;
+                AttackP.text = "HEAL\n" + d.ToString();
                 AttackP.color = new Color(.5f, 1f, .5f);
             }
             Attack1.Play("AttackP");

@@ -14,12 +14,12 @@ public class SettingControl : MonoBehaviour
 		// exist.
 		if (PlayerPrefs.HasKey("Progres"))
 		{
-			this.Music.value = (float)PlayerPrefs.GetInt("Music");
+			this.Music.value = PlayerPrefs.GetInt("Music");
 			// Volumes are stored as whole numbers 0–100, and dividing by 100 gives the AudioSource
 			// range, e.g. 50 becomes 0.5.
-			base.GetComponent<SoundControl>().ASM.volume = (float)PlayerPrefs.GetInt("Music") / 100f;
-			this.Effect.value = (float)PlayerPrefs.GetInt("Effect");
-			base.GetComponent<SoundControl>().ASE.volume = (float)PlayerPrefs.GetInt("Effect") / 100f;
+			base.GetComponent<SoundControl>().ASM.volume = PlayerPrefs.GetInt("Music") / 100f;
+			this.Effect.value = PlayerPrefs.GetInt("Effect");
+			base.GetComponent<SoundControl>().ASE.volume = PlayerPrefs.GetInt("Effect") / 100f;
 			this.Resolution.value = PlayerPrefs.GetInt("Resolution");
 			if (PlayerPrefs.GetInt("FullScreen") == 0)
 			{
@@ -165,14 +165,14 @@ public class SettingControl : MonoBehaviour
 		// value so the two agree.
 		PlayerPrefs.SetInt("Music", (int)x.GetComponent<Slider>().value);
 		PlayerPrefs.Save();
-		base.GetComponent<SoundControl>().ASM.volume = (float)PlayerPrefs.GetInt("Music") / 100f;
+		base.GetComponent<SoundControl>().ASM.volume = PlayerPrefs.GetInt("Music") / 100f;
 	}
 
 	public void EffectChange(GameObject x)
 	{
 		PlayerPrefs.SetInt("Effect", (int)x.GetComponent<Slider>().value);
 		PlayerPrefs.Save();
-		base.GetComponent<SoundControl>().ASE.volume = (float)PlayerPrefs.GetInt("Effect") / 100f;
+		base.GetComponent<SoundControl>().ASE.volume = PlayerPrefs.GetInt("Effect") / 100f;
 	}
 
 	public Slider Music;

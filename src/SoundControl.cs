@@ -122,8 +122,7 @@ public class SoundControl : MonoBehaviour
 	{
 		if (Name != null)
 		{
-			string text = Name;
-			if (text == "Menu")
+			if (Name == "Menu")
 			{
 				this.ASM.PlayOneShot(this.MenuS);
 				this.ASM.clip = this.Menu;
@@ -132,84 +131,84 @@ public class SoundControl : MonoBehaviour
 				yield return new WaitForSeconds(1.875f);
 				this.ASM.Play();
 			}
-			else if (text == "Scene")
+			else if (Name == "Scene")
 			{
 				this.ASM.PlayOneShot(this.SceneS);
 				this.ASM.clip = this.Scene;
 				yield return new WaitForSeconds(1.875f);
 				this.ASM.Play();
 			}
-			else if (text == "Win")
+			else if (Name == "Win")
 			{
 				this.ASM.PlayOneShot(this.WinS);
 				this.ASM.clip = this.Win;
 				yield return new WaitForSeconds(1.875f);
 				this.ASM.Play();
 			}
-			else if (text == "Claire")
+			else if (Name == "Claire")
 			{
 				this.ASM.PlayOneShot(this.CS);
 				this.ASM.clip = this.C1;
 				yield return new WaitForSeconds(3.82f);
 				this.ASM.Play();
 			}
-			else if (text == "Alia")
+			else if (Name == "Alia")
 			{
 				this.ASM.PlayOneShot(this.AS);
 				this.ASM.clip = this.A1;
 				yield return new WaitForSeconds(3.636f);
 				this.ASM.Play();
 			}
-			else if (text == "Brienne")
+			else if (Name == "Brienne")
 			{
 				this.ASM.PlayOneShot(this.BS);
 				this.ASM.clip = this.B1;
 				yield return new WaitForSeconds(3.75f);
 				this.ASM.Play();
 			}
-			else if (text == "Jyn")
+			else if (Name == "Jyn")
 			{
 				this.ASM.PlayOneShot(this.JS);
 				this.ASM.clip = this.J1;
 				yield return new WaitForSeconds(3.556f);
 				this.ASM.Play();
 			}
-			else if (text == "Eretria")
+			else if (Name == "Eretria")
 			{
 				this.ASM.PlayOneShot(this.ES);
 				this.ASM.clip = this.E1;
 				yield return new WaitForSeconds(1.875f);
 				this.ASM.Play();
 			}
-			else if (text == "Claire+")
+			else if (Name == "Claire+")
 			{
 				this.ASM.PlayOneShot(this.C_S);
 				this.ASM.clip = this.C_;
 				yield return new WaitForSeconds(1.875f);
 				this.ASM.Play();
 			}
-			else if (text == "Alia+")
+			else if (Name == "Alia+")
 			{
 				this.ASM.PlayOneShot(this.A_S);
 				this.ASM.clip = this.A_;
 				yield return new WaitForSeconds(3.81f);
 				this.ASM.Play();
 			}
-			else if (text == "Brienne+")
+			else if (Name == "Brienne+")
 			{
 				this.ASM.PlayOneShot(this.B_S);
 				this.ASM.clip = this.B_;
 				yield return new WaitForSeconds(1.875f);
 				this.ASM.Play();
 			}
-			else if (text == "Jyn+")
+			else if (Name == "Jyn+")
 			{
 				this.ASM.PlayOneShot(this.J_S);
 				this.ASM.clip = this.J_;
 				yield return new WaitForSeconds(2.534f);
 				this.ASM.Play();
 			}
-			else if (text == "Eretria+")
+			else if (Name == "Eretria+")
 			{
 				this.ASM.PlayOneShot(this.E_S);
 				this.ASM.clip = this.E_;
@@ -217,7 +216,6 @@ public class SoundControl : MonoBehaviour
 				this.ASM.Play();
 			}
 		}
-		yield break;
 	}
 
 	public void NormalAttack()

@@ -125,18 +125,18 @@ public class DragAndDrop : MonoBehaviour, IDragHandler, IEndDragHandler
                     GetComponent<CardControl>().EventSystem.GetComponent<GameControl>().DeckPlayer.Add(Instantiate(Resources.Load<GameObject>("Card")));
                     GetComponent<CardControl>().EventSystem.GetComponent<GameControl>().DeckPlayer[GetComponent<CardControl>().EventSystem.GetComponent<GameControl>().DeckPlayer.Count - 1].transform.SetParent(GetComponent<CardControl>().EventSystem.GetComponent<GameControl>().DeckP.transform, false);
                     GetComponent<CardControl>().EventSystem.GetComponent<GameControl>().DeckPlayer[GetComponent<CardControl>().EventSystem.GetComponent<GameControl>().DeckPlayer.Count - 1].GetComponent<CardControl>().Inicialization(GetComponent<CardControl>().ID.ToString());
-                    bool Disp=false;
+                    bool Lightning=false;
                     for (int i=0;i< GetComponent<CardControl>().EventSystem.GetComponent<GameControl>().ListActivePlayer.Count;i++)
                     {
                         // Only the presence of an active card with ID 18 matters, so the loop
                         // stops at the first match.
                         if (GetComponent<CardControl>().EventSystem.GetComponent<GameControl>().ListActivePlayer[i].GetComponent<ActiveControl>().ID==18)
                         {
-                            Disp = true;
+                            Lightning = true;
                             break;
                         }
                     }
-                    if(Disp)
+                    if(Lightning)
                     {
                         // Deals damage equal to the current PEne value and then lowers PEne by 1.
                         GetComponent<CardControl>().EventSystem.GetComponent<GameControl>().DirectDamage(false, GetComponent<CardControl>().EventSystem.GetComponent<GameControl>().PEne.GetComponent<ParamControl>().N);

@@ -118,58 +118,58 @@ public class IIControl : MonoBehaviour
 
     public void IIGo()
     {
-        int boi = 0;
+        int tries = 0;
         if (GetComponent<GameControl>().HPO.value == 0 || GetComponent<GameControl>().HPP.value == 0)
         {
             return;
         }
         if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 0 && HandOpponent.Count != 0)
         {
-            bool mogu = true;
-            while (mogu)
+            bool skip = true;
+            while (skip)
             {
-                mogu = true;
+                skip = true;
                 switch (HandOpponent[0].GetComponent<CardControl>().ID)
                 {
-                    case 0: mogu = false;
+                    case 0: skip = false;
                         break;
-                    case 1: mogu = false;
+                    case 1: skip = false;
                         break;
-                    case 2: mogu = false;
+                    case 2: skip = false;
                         break;
-                    case 3: mogu = false;
+                    case 3: skip = false;
                         break;
-                    case 4: if (GetComponent<GameControl>().OPow.GetComponent<ParamControl>().N < 4) mogu = false;
+                    case 4: if (GetComponent<GameControl>().OPow.GetComponent<ParamControl>().N < 4) skip = false;
                         break;
-                    case 5: if (GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N < 4) mogu = false;
+                    case 5: if (GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N < 4) skip = false;
                         break;
-                    case 6: if (GetComponent<GameControl>().ODef.GetComponent<ParamControl>().N < 4) mogu = false;
+                    case 6: if (GetComponent<GameControl>().ODef.GetComponent<ParamControl>().N < 4) skip = false;
                         break;
-                    case 7: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N < 4) mogu = false;
+                    case 7: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N < 4) skip = false;
                         break;
                     
-                    case 8: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && GetComponent<GameControl>().OPow.GetComponent<ParamControl>().N < 3) mogu = false;
+                    case 8: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && GetComponent<GameControl>().OPow.GetComponent<ParamControl>().N < 3) skip = false;
                         break;
-                    case 9: if (GetComponent<GameControl>().ODef.GetComponent<ParamControl>().N > 0 && GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N < 3) mogu = false;
+                    case 9: if (GetComponent<GameControl>().ODef.GetComponent<ParamControl>().N > 0 && GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N < 3) skip = false;
                         break;
-                    case 10: if (GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N > 0 && GetComponent<GameControl>().ODef.GetComponent<ParamControl>().N < 3) mogu = false;
+                    case 10: if (GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N > 0 && GetComponent<GameControl>().ODef.GetComponent<ParamControl>().N < 3) skip = false;
                         break;
-                    case 11: if (GetComponent<GameControl>().OPow.GetComponent<ParamControl>().N > 0 && GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N < 3) mogu = false;
+                    case 11: if (GetComponent<GameControl>().OPow.GetComponent<ParamControl>().N > 0 && GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N < 3) skip = false;
                         break;
 
-                    case 12: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N < HandOpponent.Count) mogu = false;
+                    case 12: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N < HandOpponent.Count) skip = false;
                         break;
-                    case 13: if (GetComponent<GameControl>().HPO.value < 14 || GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1) mogu = false;
+                    case 13: if (GetComponent<GameControl>().HPO.value < 14 || GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1) skip = false;
                         break;
-                    case 14: if (GetComponent<GameControl>().HPO.value < 14 || GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1) mogu = false;
+                    case 14: if (GetComponent<GameControl>().HPO.value < 14 || GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1) skip = false;
                         break;
-                    case 15: if (GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N > 2) mogu = false;
+                    case 15: if (GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N > 2) skip = false;
                         break;
-                    case 16: if (GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N > 2) mogu = false;
+                    case 16: if (GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N > 2) skip = false;
                         break;
-                    case 17: if (GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N > 2) mogu = false;
+                    case 17: if (GetComponent<GameControl>().ODex.GetComponent<ParamControl>().N > 2) skip = false;
                         break;
-                    case 18: mogu = false;
+                    case 18: skip = false;
                         break;
                     case 19: for (var i = 0; i < HandOpponent.Count; i++)
                         {
@@ -177,48 +177,48 @@ public class IIControl : MonoBehaviour
                             {
                                 if (GetComponent<GameControl>().HPO.value < 14)
                                 {
-                                    mogu = false;
+                                    skip = false;
                                     break;
                                 }
                             }
                         }
                         break;
-                    case 20: mogu = false;
+                    case 20: skip = false;
                         break;
-                    case 21: mogu = false;
+                    case 21: skip = false;
                         break;
-                    case 22: mogu = false;
+                    case 22: skip = false;
                         break;
-                    case 23: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2)) mogu = false;
+                    case 23: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2)) skip = false;
                         break;
-                    case 24: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1) mogu = false;
+                    case 24: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1) skip = false;
                         break;
-                    case 25: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2)) mogu = false;
+                    case 25: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2)) skip = false;
                         break;
-                    case 26: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2)) mogu = false;
+                    case 26: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2)) skip = false;
                         break;
-                    case 27: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2)) mogu = false;
+                    case 27: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2)) skip = false;
                         break;
-                    case 28: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2) && (GetComponent<GameControl>().PDef.GetComponent<ParamControl>().N > 1 || GetComponent<GameControl>().PEne.GetComponent<ParamControl>().N > 1)) mogu = false;
+                    case 28: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2) && (GetComponent<GameControl>().PDef.GetComponent<ParamControl>().N > 1 || GetComponent<GameControl>().PEne.GetComponent<ParamControl>().N > 1)) skip = false;
                         break;
-                    case 29: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2) && (GetComponent<GameControl>().PDex.GetComponent<ParamControl>().N > 1 || GetComponent<GameControl>().PPow.GetComponent<ParamControl>().N > 1)) mogu = false;
+                    case 29: if (GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 0 && (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N == 1 || GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2) && (GetComponent<GameControl>().PDex.GetComponent<ParamControl>().N > 1 || GetComponent<GameControl>().PPow.GetComponent<ParamControl>().N > 1)) skip = false;
                         break;
-                    case 31: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 1) mogu = false;
+                    case 31: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 1) skip = false;
                         break;
-                    case 32: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 1 && HandOpponent.Count > 1 && (HandOpponent[1].GetComponent<CardControl>().ID == 23 || HandOpponent[1].GetComponent<CardControl>().ID == 26) && GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2) mogu = false;
+                    case 32: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 1 && HandOpponent.Count > 1 && (HandOpponent[1].GetComponent<CardControl>().ID == 23 || HandOpponent[1].GetComponent<CardControl>().ID == 26) && GetComponent<GameControl>().OEne.GetComponent<ParamControl>().N > 2) skip = false;
                         break;
-                    case 34: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 1 && GetComponent<GameControl>().HPO.value < GetComponent<GameControl>().HPP.value && GetComponent<GameControl>().HPO.value < 5) mogu = false;
+                    case 34: if (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 1 && GetComponent<GameControl>().HPO.value < GetComponent<GameControl>().HPP.value && GetComponent<GameControl>().HPO.value < 5) skip = false;
                         break;
                 }
-                if (mogu)
+                if (skip)
                 {
                     HandOpponent.Add(HandOpponent[0]);
                     HandOpponent.RemoveAt(0);
                 }
-                boi++;
-                if (mogu && boi == 5)
+                tries++;
+                if (skip && tries == 5)
                 {
-                    StartCoroutine(MassAttckina());
+                    StartCoroutine(MassAttackina());
                     return;
                 }
             }
@@ -230,7 +230,7 @@ public class IIControl : MonoBehaviour
         }
     }
 
-    IEnumerator MassAttckina()
+    IEnumerator MassAttackina()
     {
         int s = 0;
         while (GetComponent<GameControl>().Action.GetComponent<ParamControl>().N != 0)

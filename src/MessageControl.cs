@@ -70,59 +70,59 @@ public class MessageControl : MonoBehaviour
       break;
        case 6:
 // Собираем два списка в один
-List<string> SoringCards = EventControl.YourDeck.Split(' ').ToList();
+List<string> RebuildCards = EventControl.YourDeck.Split(' ').ToList();
 // Only with an ally are their cards merged into the rebuilt deck; unknown names take the Jyn deck.
 if(EventControl.Frend != "")
  {
   switch (EventControl.Frend)
     {
     case "Claire":
-      SoringCards.AddRange(GetComponent<GameControl>().ClaireDeck.Split(' ').ToList());
+      RebuildCards.AddRange(GetComponent<GameControl>().ClaireDeck.Split(' ').ToList());
     break;
      case "Alia":
-      SoringCards.AddRange(GetComponent<GameControl>().AliaDeck.Split(' ').ToList());
+      RebuildCards.AddRange(GetComponent<GameControl>().AliaDeck.Split(' ').ToList());
     break;
      case "Brienne":
-      SoringCards.AddRange(GetComponent<GameControl>().BrienneDeck.Split(' ').ToList());
+      RebuildCards.AddRange(GetComponent<GameControl>().BrienneDeck.Split(' ').ToList());
     break;
      case "Jyn":
-      SoringCards.AddRange(GetComponent<GameControl>().JynDeck.Split(' ').ToList());
+      RebuildCards.AddRange(GetComponent<GameControl>().JynDeck.Split(' ').ToList());
     break;
      default:
-      SoringCards.AddRange(GetComponent<GameControl>().JynDeck.Split(' ').ToList());
+      RebuildCards.AddRange(GetComponent<GameControl>().JynDeck.Split(' ').ToList());
     break;
     }
  }
 //Убираем карты игрока на руках
 for(int i = 0; i < GetComponent<GameControl>().HandPlayer.Count; i++)
  {
-  for(int n = 0; n < SoringCards.Count; n++)
+  for(int n = 0; n < RebuildCards.Count; n++)
    {
-    if(GetComponent<GameControl>().HandPlayer[i].GetComponent<CardControl>().ID.ToString() == SoringCards[n])
+    if(GetComponent<GameControl>().HandPlayer[i].GetComponent<CardControl>().ID.ToString() == RebuildCards[n])
      {
-      SoringCards.RemoveAt(n);
+      RebuildCards.RemoveAt(n);
       break;
      }
    }
  }
 //Перемешиваем
-   for(int z = 0; z < SoringCards.Count; z++)
+   for(int z = 0; z < RebuildCards.Count; z++)
      {
-     string temp = SoringCards[z];
+     string temp = RebuildCards[z];
      // Range with ints excludes the upper bound, so Count lets every index be a swap target.
-     int randomIndex = UnityEngine.Random.Range(0, SoringCards.Count);
-     SoringCards[z] = SoringCards[randomIndex];
-     SoringCards[randomIndex] = temp;
+     int randomIndex = UnityEngine.Random.Range(0, RebuildCards.Count);
+     RebuildCards[z] = RebuildCards[randomIndex];
+     RebuildCards[randomIndex] = temp;
      }
 
 //Создаем карты
-  for(int x = 0; x < SoringCards.Count; x++)
+  for(int x = 0; x < RebuildCards.Count; x++)
    {
     // New cards are appended after any still left in DeckPlayer and parented to DeckP without
     // keeping world position.
     GetComponent<GameControl>().DeckPlayer.Add(Instantiate(Resources.Load<GameObject>("Card")));
     GetComponent<GameControl>().DeckPlayer[GetComponent<GameControl>().DeckPlayer.Count-1].transform.SetParent(GetComponent<GameControl>().DeckP.transform, false);
-    GetComponent<GameControl>().DeckPlayer[GetComponent<GameControl>().DeckPlayer.Count-1].GetComponent<CardControl>().Inicialization(SoringCards[x]);
+    GetComponent<GameControl>().DeckPlayer[GetComponent<GameControl>().DeckPlayer.Count-1].GetComponent<CardControl>().Inicialization(RebuildCards[x]);
    }
     // Health is halved as the price of the rebuild, e.g. 30 becomes 15.
     GetComponent<GameControl>().HPP.value = GetComponent<GameControl>().HPP.value/2;

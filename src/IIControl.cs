@@ -259,7 +259,7 @@ public class IIControl : MonoBehaviour
                 }
             }
             if (s == -1) break;
-            if (s == -1 || GetComponent<GameControl>().HPO.value == 0 || GetComponent<GameControl>().HPP.value == 0)
+            if (GetComponent<GameControl>().HPO.value == 0 || GetComponent<GameControl>().HPP.value == 0)
             {
                 GetComponent<GameControl>().Action.GetComponent<ParamControl>().Change(-5);
             }
